@@ -1,0 +1,9 @@
+namespace WebKit2 {
+
+	public enum LoadEvent {
+		Started,
+		Redirected,
+		Committed,
+		Finished,
+	}
+}

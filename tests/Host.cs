@@ -1,0 +1,31 @@
+using System;
+using System.Runtime.InteropServices;
+
+[assembly: Xunit.CollectionBehavior (DisableTestParallelization = true)]
+
+// What a host program does beside the binding: GTK's start, native views and the main loop.
+static class Host
+{
+	[DllImport ("libwebkit2gtk-4.0.so.37")]
+	public static extern IntPtr webkit_web_view_new ();
+
+	static Host ()
+	{
+		Gtk.Application.Init ();
+		GtkSharp.Webkit2Sharp.ObjectManager.Initialize ();
+	}
+
+	public static WebKit2.WebViewBase NewView ()
+	{
+		return (WebKit2.WebViewBase) GLib.Object.GetObject (webkit_web_view_new ());
+	}
+
+	// Runs the main loop until done () holds or 20 seconds have passed.
+	public static bool RunUntil (Func<bool> done)
+	{
+		var end = DateTime.Now.AddSeconds (20);
+		while (!done () && DateTime.Now < end)
+			Gtk.Application.RunIteration (false);
+		return done ();
+	}
+}
