@@ -36,10 +36,10 @@ namespace WebKit2 {
 		
 		unsafe public Gtk.Container ParentInstance {
 			get {
-				// Reads the pointer stored at Handle plus the offset; the as-cast yields null when
-				// it does not wrap a Gtk.Container.
+				// The parent instance is embedded at Handle plus the offset, so its address is the
+				// object itself; the as-cast yields null when it does not wrap a Gtk.Container.
 				IntPtr *raw_ptr = (IntPtr*)((long)Handle + (long)parentInstance_offset);
-				return GLib.Object.GetObject (*raw_ptr) as Gtk.Container;
+				return GLib.Object.GetObject ((IntPtr)raw_ptr) as Gtk.Container;
 			}
 		}
 
