@@ -8,6 +8,14 @@ static class Host
 {
 	[DllImport ("libwebkit2gtk-4.0.so.37")]
 	public static extern IntPtr webkit_web_view_new ();
+	[DllImport ("libwebkit2gtk-4.0.so.37")]
+	public static extern void webkit_web_view_load_uri (IntPtr view, string uri);
+	[DllImport ("libwebkit2gtk-4.0.so.37")]
+	public static extern IntPtr webkit_web_view_download_uri (IntPtr view, string uri);
+	[DllImport ("libwebkit2gtk-4.0.so.37")]
+	public static extern void webkit_download_set_destination (IntPtr download, string uri);
+	[DllImport ("libwebkit2gtk-4.0.so.37")]
+	public static extern IntPtr webkit_download_get_response (IntPtr download);
 
 	static Host ()
 	{
