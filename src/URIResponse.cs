@@ -100,7 +100,7 @@ namespace WebKit2 {
 
 		static void OverrideClassStruct(GLib.GType gtype, WebKitURIResponseClass class_struct)
 		{
-			IntPtr class_ptr = new IntPtr (((IntPtr)gtype.GetClassPtr()).ToInt64() + class_offset);
+			IntPtr class_ptr = new IntPtr (gtype.GetClassPtr().ToInt64() + class_offset);
 			// fDeleteOld is false because the struct holds only raw pointers, with nothing to
 			// release.
 			Marshal.StructureToPtr (class_struct, class_ptr, false);

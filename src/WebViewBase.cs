@@ -63,7 +63,7 @@ namespace WebKit2 {
 
 		static void OverrideClassStruct(GLib.GType gtype, WebKitWebViewBaseClass class_struct)
 		{
-			IntPtr class_ptr = new IntPtr (((IntPtr)gtype.GetClassPtr()).ToInt64() + class_offset);
+			IntPtr class_ptr = new IntPtr (gtype.GetClassPtr().ToInt64() + class_offset);
 			Marshal.StructureToPtr (class_struct, class_ptr, false);
 		}
 
