@@ -34,12 +34,11 @@ namespace WebKit2 {
 			GtkSharp.Webkit2Sharp.ObjectManager.Initialize ();
 		}
 		
-		unsafe public Gtk.Container ParentInstance {
+		public Gtk.Container ParentInstance {
 			get {
 				// The parent instance is embedded at Handle plus the offset, so its address is the
 				// object itself; the as-cast yields null when it does not wrap a Gtk.Container.
-				IntPtr *raw_ptr = (IntPtr*)((long)Handle + (long)parentInstance_offset);
-				return GLib.Object.GetObject ((IntPtr)raw_ptr) as Gtk.Container;
+				return GLib.Object.GetObject (new IntPtr ((long)Handle + parentInstance_offset)) as Gtk.Container;
 			}
 		}
 
