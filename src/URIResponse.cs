@@ -35,9 +35,7 @@ namespace WebKit2 {
 		[GLib.Property ("content-length")]
 		public ulong ContentLength {
 			get {
-				ulong raw_ret = webkit_uri_response_get_content_length(Handle);
-				ulong ret = raw_ret;
-				return ret;
+				return webkit_uri_response_get_content_length (Handle);
 			}
 		}
 
@@ -45,17 +43,14 @@ namespace WebKit2 {
 		public string MimeType {
 			get {
 				IntPtr raw_ret = webkit_uri_response_get_mime_type(Handle);
-				string ret = GLib.Marshaller.Utf8PtrToString (raw_ret);
-				return ret;
+				return GLib.Marshaller.Utf8PtrToString (raw_ret);
 			}
 		}
 
 		[GLib.Property ("status-code")]
 		public uint StatusCode {
 			get {
-				uint raw_ret = webkit_uri_response_get_status_code(Handle);
-				uint ret = raw_ret;
-				return ret;
+				return webkit_uri_response_get_status_code (Handle);
 			}
 		}
 
@@ -63,8 +58,7 @@ namespace WebKit2 {
 		public string SuggestedFilename {
 			get {
 				IntPtr raw_ret = webkit_uri_response_get_suggested_filename(Handle);
-				string ret = GLib.Marshaller.Utf8PtrToString (raw_ret);
-				return ret;
+				return GLib.Marshaller.Utf8PtrToString (raw_ret);
 			}
 		}
 
@@ -72,8 +66,7 @@ namespace WebKit2 {
 		public string Uri {
 			get {
 				IntPtr raw_ret = webkit_uri_response_get_uri(Handle);
-				string ret = GLib.Marshaller.Utf8PtrToString (raw_ret);
-				return ret;
+				return GLib.Marshaller.Utf8PtrToString (raw_ret);
 			}
 		}
 
@@ -131,8 +124,7 @@ namespace WebKit2 {
 		public static new GLib.GType GType { 
 			get {
 				IntPtr raw_ret = webkit_uri_response_get_type();
-				GLib.GType ret = new GLib.GType(raw_ret);
-				return ret;
+				return new GLib.GType (raw_ret);
 			}
 		}
 

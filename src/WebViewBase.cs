@@ -75,8 +75,7 @@ namespace WebKit2 {
 		public static new GLib.GType GType { 
 			get {
 				IntPtr raw_ret = webkit_web_view_base_get_type();
-				GLib.GType ret = new GLib.GType(raw_ret);
-				return ret;
+				return new GLib.GType (raw_ret);
 			}
 		}
 
